@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Character view; Return simply destroys the panel.
+/// </summary>
+public class UIRoleShow : MonoBehaviour {
+	public void OnClickReturn()
+	{
+        Destroy(base.gameObject);
+	}
+}
