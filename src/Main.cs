@@ -13,6 +13,10 @@ public class Main : MonoBehaviour
 
         GlobalManager.GloCurrentGameState = GameState.None;
 
+        Singleton<UserData>.Instance.Init();
+        Singleton<LanguageManager>.Instance.Init();
+        // The shop catalogue is built from the roles.
+        Singleton<RoleManager>.Instance.Init();
         Singleton<PurchaseManager>.Instance.Init();
         Singleton<ObjectPool>.Instance.Init();
 

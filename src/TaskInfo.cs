@@ -187,7 +187,7 @@ public class TaskInfo : MonoBehaviour
 		if (task.TaskClass == TaskClass.Activity) {
 			Debug.Log ("checkactivitytask:" + task.Id);
 			if (task.TaskPerformState == TaskPerformState.Destroy) {
-				Singleton<UserData>.Instance.RemoveToTaskList (task);
+				Singleton<UserData>.Instance.RemoveToTaskList (Singleton<UserData>.Instance.TaskList.Find (t => t.Id == task.Id));
 			}
 		}
 	}
@@ -202,9 +202,7 @@ public class TaskInfo : MonoBehaviour
 				taskIdList.Add (id);
 			}
 		}
-		// Removing inside this index loop shifts the next task down, so the one after a removed
-		// task is not checked in that pass.
-		for (int i = 0; i < Singleton<UserData>.Instance.TaskList.Count; i++) {
+		for (int i = Singleton<UserData>.Instance.TaskList.Count - 1; i >= 0; i--) {
 			if ((int)Singleton<UserData>.Instance.TaskList [i].TaskClass == 0) {
 				int num = Singleton<UserData>.Instance.TaskList [i].Id;
 				if (!taskIdList.Contains (num)) {

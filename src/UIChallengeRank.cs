@@ -90,6 +90,11 @@ public class UIChallengeRank : MonoBehaviour {
         iTween.ValueTo(gameObject, table);
     }
 
+    private void changeSpriteInputAmount(float value)
+    {
+        inputObj.GetComponent<UITexture>().fillAmount = value;
+    }
+
     private void showBtnOk()
     {
         btnOkObj.SetActive(true);
