@@ -1,0 +1,48 @@
+// Plays the engine's part: starts the server stand-in, builds the boot object "Main" that Unity would
+// load, runs frames until the start-up requests have answered, quits, and prints what the game holds.
+using System;
+using System.Linq;
+using Facebook.Unity;
+using Facebook.Unity.Example;
+using ServerStandIn;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main()
+    {
+        using (GameServer server = new GameServer())
+        {
+            Environment.SetEnvironmentVariable("TADPOLE_SERVER_URL", server.BaseUrl);
+            Console.WriteLine("Server stand-in on " + server.BaseUrl);
+
+            GameObject boot = new GameObject("Main");
+            boot.AddComponent<global::Main>();
+            boot.AddComponent<FaceBookSDK>();
+            boot.AddComponent<Shop>();
+            boot.AddComponent<NetworkManager>();
+            boot.AddComponent<TaskInfo>();
+            boot.AddComponent<VersionControl>();
+            boot.AddComponent<TalkingDataSDK>();
+            boot.AddComponent<ShowADS>();
+
+            UserData user = Singleton<UserData>.Instance;
+            bool answered = EngineHost.RunUntil(() => NetworkManager.instance != null && user.TaskList.Count > 0 && user.Country != "unknown", 500);
+            EngineHost.Quit();
+
+            Console.WriteLine();
+            Console.WriteLine("Start-up requests answered: " + answered);
+            Console.WriteLine("User id: " + user.UserId);
+            Console.WriteLine("Nickname: " + (user.NickName == string.Empty ? "(none yet)" : user.NickName));
+            Console.WriteLine("Ephemera: " + user.EphemeraCount);
+            Console.WriteLine("Play time: " + user.GameTime.ToString("F2") + " s");
+            Console.WriteLine("Roles: " + string.Join(", ", Singleton<RoleManager>.Instance.RoleList.Cast<RoleProp>().Select(r => r.Id + " " + r.Name + (r.IsUnlocked ? " (unlocked)" : ""))));
+            Console.WriteLine("Catalogue: " + string.Join(", ", Singleton<PurchaseManager>.Instance.AllPurchaseList.Cast<ShopItemProp>().Select(p => p.ItemName + " " + (p.PriceType == 1 ? "¥" : "$") + p.ItemPrice)));
+            Console.WriteLine("Tasks: " + string.Join(", ", user.TaskList.Select(t => t.Id + " " + t.ItemName)));
+            Console.WriteLine("Country: " + user.Country);
+            Console.WriteLine("Facebook initialised: " + FB.IsInitialized);
+            Console.WriteLine("Signed in to Google Play: " + Singleton<GoolglePlaySDK>.Instance.Authenticated);
+            return answered ? 0 : 1;
+        }
+    }
+}
