@@ -23,6 +23,8 @@ public class UIChallengeRevive : MonoBehaviour {
 
     private UILabel FreeCanReviveCount;
 
+    private GameObject labelDistanceObj;
+
     public event eventRank rankHandler;
     private List<UserInfo> rankList = new List<UserInfo>();
 
@@ -36,7 +38,8 @@ public class UIChallengeRevive : MonoBehaviour {
     {
         // The in-run distance label is hidden while this screen is open, and CanRevive shows it
         // again.
-        GameObject.Find("UI Root/Camera/labelDistance").gameObject.SetActive(false);
+        labelDistanceObj = GameObject.Find("UI Root/Camera/labelDistance");
+        labelDistanceObj.SetActive(false);
 		CurrentScore = transform.Find("CurrentScore").GetComponent<UILabel >();
         CurrentScore.text = GlobalManager.GloCurrentDistance.ToString();
         BestScore = transform.FindChild("BestScore").GetComponent<UILabel>();
@@ -140,7 +143,8 @@ public class UIChallengeRevive : MonoBehaviour {
     {
         UIManager.instance.OnRevive();
         GlobalManager.GloReviveCount++;
-        GameObject.Find("UI Root/Camera/labelDistance").gameObject.SetActive(true);
+        // Find skips inactive objects, so the label hidden in Start is shown through its reference.
+        labelDistanceObj.SetActive(true);
         // Destroy takes effect at the end of the frame, after OnRevive has already resumed the
         // run.
         Destroy(gameObject);
