@@ -17,6 +17,12 @@ namespace Facebook.Unity
     {
         public static bool IsInitialized { get; private set; }
 
+        /// <summary>A restart of the player (EngineHost.Reset) starts a new, uninitialised session.</summary>
+        internal static void Restart()
+        {
+            IsInitialized = false;
+        }
+
         public static void Init()
         {
             IsInitialized = true;

@@ -175,6 +175,7 @@ namespace UnityEngine
             Errors.Clear();
             OpenedUrls.Clear();
             QuitRequested = false;
+            Facebook.Unity.FB.Restart();
             Application.loadedLevel = 0;
             Application.loadedLevelName = string.Empty;
             Time.time = 0f;
@@ -486,7 +487,8 @@ namespace UnityEngine
                 }
             }
             int index = scenes.FindIndex(s => s.Name == level);
-            Application.loadedLevel = index;
+            int number;
+            Application.loadedLevel = index >= 0 ? index : int.TryParse(level, out number) ? number : -1;
             Application.loadedLevelName = level;
             Debug.Log("Loaded level " + level);
             if (index >= 0 && scenes[index].Build != null)
