@@ -37,12 +37,15 @@ namespace GoogleMobileAds.Api
     {
         bool loaded;
 
+        // The game listens to every event; a blank ad never fails to load nor leaves the app.
+#pragma warning disable CS0067
         public event EventHandler<EventArgs> AdLoaded;
         public event EventHandler<EventArgs> AdFailedToLoad;
         public event EventHandler<EventArgs> AdOpened;
         public event EventHandler<EventArgs> AdClosing;
         public event EventHandler<EventArgs> AdClosed;
         public event EventHandler<EventArgs> AdLeftApplication;
+#pragma warning restore CS0067
 
         public InterstitialAd(string adUnitId)
         {

@@ -85,6 +85,8 @@ namespace OnePF
 
     public static class OpenIABEventManager
     {
+        // The game listens to every event; this store never fails a query or restores a purchase.
+#pragma warning disable CS0067
         public static event Action billingSupportedEvent;
         public static event Action<string> billingNotSupportedEvent;
         public static event Action<Inventory> queryInventorySucceededEvent;
@@ -96,6 +98,7 @@ namespace OnePF
         public static event Action<string> transactionRestoredEvent;
         public static event Action restoreSucceededEvent;
         public static event Action<string> restoreFailedEvent;
+#pragma warning restore CS0067
 
         internal static void BillingSupported() { billingSupportedEvent?.Invoke(); }
         internal static void QueryInventorySucceeded(Inventory inventory) { queryInventorySucceededEvent?.Invoke(inventory); }

@@ -121,10 +121,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -348,11 +344,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
             EngineHost.StopCoroutines(this, methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineHost.StopCoroutines(this, null);
         }
 
     }
