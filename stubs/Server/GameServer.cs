@@ -39,13 +39,13 @@ namespace ServerStandIn
         {
             Country = Environment.GetEnvironmentVariable("TADPOLE_COUNTRY") ?? "US";
             CurrentVersion = Environment.GetEnvironmentVariable("TADPOLE_CURRENT_VERSION") ?? "3.0.0";
-            UpdateUrl = "https://play.google.com/store/apps/details?id=cn.com.dorbefen.tadpole";
             Tasks = LoadTasks();
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             BaseUrl = "http://127.0.0.1:" + port;
+            UpdateUrl = BaseUrl + "/update";
             listener.Prefixes.Add(BaseUrl + "/");
             listener.Start();
             Task.Run(Serve);
