@@ -512,22 +512,10 @@ namespace UnityEngine
             if (copy.activeSelf)
             {
                 List<GameObject> live = new List<GameObject>();
-                Collect(copy, live);
+                copy.CollectSubtree(live);
                 ActiveChanged(live, true);
             }
             return copy;
-        }
-
-        static void Collect(GameObject go, List<GameObject> into)
-        {
-            if (go.activeSelf)
-            {
-                into.Add(go);
-                foreach (Transform child in go.transform.children)
-                {
-                    Collect(child.gameObject, into);
-                }
-            }
         }
 
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)

@@ -166,20 +166,20 @@ namespace UnityEngine
             // The objects whose activeInHierarchy flips with this one.
             if (activating ? (transform.parent == null || transform.parent.gameObject.activeInHierarchy) : activeInHierarchy)
             {
-                Collect(into, this, true);
+                CollectSubtree(into);
             }
         }
 
-        static void Collect(List<GameObject> into, GameObject go, bool top)
+        /// <summary>This object and its descendants that are active themselves.</summary>
+        internal void CollectSubtree(List<GameObject> into)
         {
-            if (!top && !go.active)
+            into.Add(this);
+            foreach (Transform child in transform.children.ToArray())
             {
-                return;
-            }
-            into.Add(go);
-            foreach (Transform child in go.transform.children.ToArray())
-            {
-                Collect(into, child.gameObject, false);
+                if (child.gameObject.active)
+                {
+                    child.gameObject.CollectSubtree(into);
+                }
             }
         }
 
