@@ -72,11 +72,12 @@ public class UIMainMenu : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // Both lookups are by name or path. If the in-game distance label or the best-distance
-        // label is missing from the scene, Find returns null and Start throws here.
+        // The distance label is looked up by name among active objects. The best-distance label
+        // is reached through the UI camera's transform, which also finds it while it is hidden
+        // for the new-record stamp.
         GameObject.Find("labelDistance").gameObject.SetActive(false);
-        GameObject.Find("UI Root/Camera/labelBestDistance").gameObject.SetActive(true);
-        GameObject.Find("UI Root/Camera/labelBestDistance").GetComponent<UILabel>().text = Singleton<UserData>.Instance.BestDistance.ToString();  
+        GameObject.Find("UI Root/Camera").transform.Find("labelBestDistance").gameObject.SetActive(true);
+        GameObject.Find("UI Root/Camera").transform.Find("labelBestDistance").GetComponent<UILabel>().text = Singleton<UserData>.Instance.BestDistance.ToString();  
 
         menuListObj = base.transform.FindChild("menuList").gameObject;
         menuListObj.SetActive(false);

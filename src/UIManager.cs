@@ -750,7 +750,7 @@ public class UIManager : MonoBehaviour
         NextSceneShow.SetActive(true);
         fadeSceneObj.GetComponent<TweenAlpha>().enabled=true;
         pauseBtnObj.SetActive(true);
-       GameObject.Find("UI Root/Camera/labelDistance").gameObject.SetActive(true);
+       distanceObj.SetActive(true);
         distanceObj.SetActive(false);
         labelBestDistanceObj.SetActive(false);
 		if (mainMenu)

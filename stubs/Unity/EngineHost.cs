@@ -576,12 +576,17 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>What Unity would serialize: plain values, object references (remapped into the copy) and arrays or lists of them.</summary>
+        /// <summary>What Unity would serialize: plain values, object references (remapped into the copy), arrays or lists of them and NGUI delegate lists.</summary>
         static bool CopyValue(Type type, object value, Dictionary<Object, Object> map, out object copied)
         {
             copied = value;
             if (type.IsValueType || type == typeof(string))
             {
+                return true;
+            }
+            if (value is List<EventDelegate> delegates)
+            {
+                copied = delegates.Select(d => CopyDelegate(d, map)).ToList();
                 return true;
             }
             if (typeof(Object).IsAssignableFrom(type))
@@ -616,6 +621,17 @@ namespace UnityEngine
             }
             copied = list;
             return true;
+        }
+
+        /// <summary>An NGUI delegate that calls the matching component of the copy, or the same target outside it.</summary>
+        static EventDelegate CopyDelegate(EventDelegate d, Dictionary<Object, Object> map)
+        {
+            Object mapped;
+            MonoBehaviour target = map.TryGetValue(d.target, out mapped) ? (MonoBehaviour)mapped : d.target;
+            return new EventDelegate(target, d.methodName)
+            {
+                parameters = d.parameters.Select(p => new EventDelegate.Parameter { value = p.value, expectedType = p.expectedType }).ToArray()
+            };
         }
     }
 }
