@@ -467,8 +467,15 @@ public partial class GameTests
         AudioManager.PlayAudioEffect(GlobalManager.GloAudioButtonName, AudioEffectType.Normal);
         Assert.Equal(GlobalManager.GloAudioButtonName, AudioManager.AudioEffect.clip.name);
 
+        AudioManager.IsMusicOn = false;
         AudioManager.CloseMusic();
         Assert.All(AudioManager.AudioObject.transform.Cast<Transform>(), t => Assert.Equal(0f, t.GetComponent<AudioSource>().volume));
+        GameObject autumn = Make("autumn", typeof(EnterSeason));
+        autumn.GetComponent<EnterSeason>().Season = FourSeasonsState.Autumn;
+        autumn.SendMessage("OnTriggerEnter2D", role.GetComponent<Collider2D>());
+        EngineHost.Frames(360);
+        Assert.True(AudioManager.AudioBg.isPlaying && AudioManager.AudioBg.clip.name == GlobalManager.GloSeasonMusicName[2]);
+        Assert.Equal(0f, AudioManager.AudioBg.volume);
     }
 
     [Fact]
