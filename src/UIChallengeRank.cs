@@ -139,6 +139,7 @@ public class UIChallengeRank : MonoBehaviour {
         // because the revive screen reads and decrements them.
         GlobalManager.GloCanReviveCount = 3;
         GlobalManager.GloCanReviveCountForFree = 1;
+        GlobalManager.GloFirstReviveForFree = 300;
         Singleton<GameData>.Instance.statisticalData(8, 1);
         // Range(0, 100) returns 0 to 99, so a value of 0 to 30 gives 31 chances in 100 of
         // requesting an interstitial ad.

@@ -64,9 +64,9 @@ public class UIChallengeRevive : MonoBehaviour {
         }
         UserInfo currentInfo = rankList[0];
         int comRank = currentInfo.Ranking;
-        // comRank was just copied from currentInfo.Ranking, so the first test is always true and
-        // the sprite is always "shang". The else branch never runs.
-        if (comRank >=currentInfo.Ranking || GlobalManager.GloCurrentRanks >= currentInfo.Ranking)
+        // "xia" only when the new rank is worse than the one stored by the last result screen;
+        // with nothing stored yet (0) the arrow points up.
+        if (GlobalManager.GloCurrentRanks == 0 || GlobalManager.GloCurrentRanks >= comRank)
         {
             transform.Find("RankCondition").GetComponent<UISprite>().spriteName = "shang";
         }
