@@ -976,6 +976,17 @@ public class UserData : Singleton<UserData> {
                 }
             }
         }
+        if (jd.Keys.Contains("UnlockedRoleIds"))
+        {
+            JsonData ja = jd["UnlockedRoleIds"];
+            if (ja.IsArray)
+            {
+                for (int i = 0; i < ja.Count; i++)
+                {
+                    alUnlockedRoleIds.Add((int)ja[i]);
+                }
+            }
+        }
         if (jd.Keys.Contains("TaskList"))
         {
             JsonData jd2 = jd["TaskList"];
@@ -1100,6 +1111,16 @@ public class UserData : Singleton<UserData> {
             for (int i = 0; i < listNotVerifyReceipts.Count; ++i)
             {
                 jw.Write((string)listNotVerifyReceipts[i]);
+            }
+            jw.WriteArrayEnd();
+        }
+        if (alUnlockedRoleIds.Count > 0)
+        {
+            jw.WritePropertyName("UnlockedRoleIds");
+            jw.WriteArrayStart();
+            for (int i = 0; i < alUnlockedRoleIds.Count; ++i)
+            {
+                jw.Write((int)alUnlockedRoleIds[i]);
             }
             jw.WriteArrayEnd();
         }

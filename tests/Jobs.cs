@@ -440,7 +440,6 @@ public partial class GameTests
         Assert.Equal(swim + 12, user.SwimM);
 
         dynamic again = Fresh("UserData");
-        again.Init();
         Assert.Equal(user.SwimM, (int)again.SwimM);
         Assert.Equal(user.EatFY, (int)again.EatFY);
         Assert.Equal(user.TaskList.Count, (int)again.TaskList.Count);
@@ -452,11 +451,9 @@ public partial class GameTests
         Started();
         Environment.SetEnvironmentVariable("TADPOLE_LANGUAGE", "ChineseTraditional");
         dynamic chinese = Fresh("LanguageManager");
-        chinese.Init();
         Assert.Equal("新紀錄！", (string)chinese.getValue("NewRecord"));
         Environment.SetEnvironmentVariable("TADPOLE_LANGUAGE", "Korean");
         dynamic korean = Fresh("LanguageManager");
-        korean.Init();
         Assert.Equal("New record!", (string)korean.getValue("NewRecord"));
 
         UISprite sprite = Build<UISprite>("button", s => s.gameObject.AddComponent<SpriteLanguageControll>().SpriteNameKey = "btnHelp");
@@ -530,6 +527,8 @@ public partial class GameTests
         roles.RandomUnlockRoles(3);
         Assert.True(roles.CheckUnlockRoleId(1) && roles.CheckUnlockRoleId(2));
         Assert.Equal(new[] { 1, 2 }, Singleton<UserData>.Instance.UnlockedRoleIds.Cast<int>().Where(id => id < 3).OrderBy(id => id));
+        EngineHost.Quit();
+        Assert.True((bool)Fresh("UserData", "RoleManager").CheckUnlockRoleId(2));
 
         int[] draws = Enumerable.Range(0, 2000).Select(i => roles.getNiuDanRandomRole()).ToArray();
         Assert.DoesNotContain(0, draws);

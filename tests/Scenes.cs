@@ -136,11 +136,17 @@ public partial class GameTests : IDisposable
         }
     }
 
-    /// <summary>The singleton T of a second load of the game's code, as a new start of the app sees it.</summary>
-    static dynamic Fresh(string typeName)
+    /// <summary>The singletons of a second load of the game's code, Init in order as a new start of the app does; returns the last.</summary>
+    static dynamic Fresh(params string[] typeNames)
     {
         Assembly game = new AssemblyLoadContext("fresh", true).LoadFromAssemblyPath(typeof(UserData).Assembly.Location);
-        return game.GetType("Singleton`1").MakeGenericType(game.GetType(typeName)).GetProperty("Instance").GetValue(null);
+        dynamic instance = null;
+        foreach (string typeName in typeNames)
+        {
+            instance = game.GetType("Singleton`1").MakeGenericType(game.GetType(typeName)).GetProperty("Instance").GetValue(null);
+            instance.Init();
+        }
+        return instance;
     }
 
     AudioManager Audio()
