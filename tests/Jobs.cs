@@ -110,6 +110,8 @@ public partial class GameTests
     public void J05_DailyTasksCompleteAndPayTheirRewardOnce()
     {
         Started();
+        Make("Tasks1", typeof(TaskInfo));
+        EngineHost.Frames(2);
         UserData user = Singleton<UserData>.Instance;
         user.TaskList = new List<TaskItem>();
         user.initLocalTaskList();
@@ -151,6 +153,12 @@ public partial class GameTests
         Assert.Equal(ephemera + 20, user.EphemeraCount);
         Assert.True(swim.Find("acheive").gameObject.activeSelf);
         Assert.False(grid.transform.Find("DaySwim/getRewardBtn").gameObject.activeSelf);
+
+        user.DayEatFy = 7;
+        Make("Tasks2", typeof(TaskInfo));
+        EngineHost.Frames(2);
+        Singleton<TaskManager>.Instance.checkIsClearData();
+        Assert.True(user.CheckGetedRewardTaskIds(2) && user.DayEatFy == 7);
     }
 
     [Fact]
