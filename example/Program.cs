@@ -1,5 +1,6 @@
 // Plays the engine's part: starts the server stand-in, builds the boot object "Main" that Unity would
-// load, runs frames until the start-up requests have answered, quits, and prints what the game holds.
+// load, runs frames until the version check and the task list have been answered and handled, quits, and
+// prints what the game holds.
 using System;
 using System.Linq;
 using Facebook.Unity;
@@ -27,11 +28,13 @@ public static class Program
             boot.AddComponent<ShowADS>();
 
             UserData user = Singleton<UserData>.Instance;
-            bool answered = EngineHost.RunUntil(() => NetworkManager.instance != null && user.TaskList.Count > 0 && user.Country != "unknown", 500);
+            Console.WriteLine("Waiting until the server stand-in has answered the version check and the task list, then one frame for the game to handle them");
+            bool answered = EngineHost.RunUntil(() => server.Served("/gate/check.php") > 0 && server.Served("/tadpole/tasklist") > 0, 500);
+            EngineHost.Frame();
             EngineHost.Quit();
 
             Console.WriteLine();
-            Console.WriteLine("Start-up requests answered: " + answered);
+            Console.WriteLine("Version check and task list answered and handled: " + answered);
             Console.WriteLine("User id: " + user.UserId);
             Console.WriteLine("Nickname: " + (user.NickName == string.Empty ? "(none yet)" : user.NickName));
             Console.WriteLine("Ephemera: " + user.EphemeraCount);
