@@ -173,11 +173,7 @@ public partial class GameTests
             Make("UI Root/Camera/MainUI/" + path, typeof(UISprite));
         }
         Make("UI Root/Camera/MainUI/menuList").SetActive(false);
-        foreach (string button in new[] { "rank", "Help", "Challenge" })
-        {
-            GameObject btn = Make("UI Root/Camera/MainUI/menuList/Scroll View/wrapContent/" + button + "/btn", typeof(UISprite), typeof(SpriteLanguageControll), typeof(UIButton));
-            btn.GetComponent<SpriteLanguageControll>().SpriteNameKey = "btn" + (button == "rank" ? "Rank" : button);
-        }
+        MenuListButtons(Make("UI Root/Camera/MainUI"));
         MainUI menu = Make("UI Root/Camera/MainUI", typeof(MainUI)).GetComponent<MainUI>();
         menu.OpenShopSceneObj = Make("UI Root/Camera/MainUI/shop", typeof(UISprite), typeof(UIButton));
         menu.OpenTaskUIObj = Make("UI Root/Camera/MainUI/task", typeof(UISprite), typeof(UIButton));

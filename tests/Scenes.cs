@@ -277,11 +277,7 @@ public partial class GameTests : IDisposable
         {
             MakeUnder(prefab, path, typeof(UISprite), typeof(UIButton));
         }
-        foreach (string button in new[] { "rank", "Help", "Challenge" })
-        {
-            GameObject btn = MakeUnder(prefab, "menuList/Scroll View/wrapContent/" + button + "/btn", typeof(UISprite), typeof(SpriteLanguageControll), typeof(UIButton));
-            btn.GetComponent<SpriteLanguageControll>().SpriteNameKey = "btn" + (button == "rank" ? "Rank" : button);
-        }
+        MenuListButtons(prefab);
         UIMainMenu menu = prefab.AddComponent<UIMainMenu>();
         menu.TopObj = MakeUnder(prefab, "top", typeof(UITexture));
         menu.OpenShopSceneObj = prefab.transform.Find("shop").gameObject;
@@ -292,6 +288,16 @@ public partial class GameTests : IDisposable
         menu.AchievementObj = prefab.transform.Find("achievement").gameObject;
         menu.ShareObj = prefab.transform.Find("share").gameObject;
         prefab.transform.Find("btnStart_EN").GetComponent<UIButton>().onClick.Add(new EventDelegate(menu, "OnClickStart"));
+    }
+
+    /// <summary>The menu list's buttons, whose art each menu sets from their language keys.</summary>
+    void MenuListButtons(GameObject menu)
+    {
+        foreach (string button in new[] { "rank", "Help", "Challenge" })
+        {
+            GameObject btn = MakeUnder(menu, "menuList/Scroll View/wrapContent/" + button + "/btn", typeof(UISprite), typeof(SpriteLanguageControll), typeof(UIButton));
+            btn.GetComponent<SpriteLanguageControll>().SpriteNameKey = "btn" + (button == "rank" ? "Rank" : button);
+        }
     }
 
     /// <summary>Delivers a trigger to the role from a new object of that name and tag.</summary>
