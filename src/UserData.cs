@@ -823,10 +823,9 @@ public class UserData : Singleton<UserData> {
 
         if (File.Exists(dataPath))
         {
-            string data = RC4Crypt.Decrypt(File.ReadAllText(dataPath), RC4CryptKey);
-  
             try
             {
+                string data = RC4Crypt.Decrypt(File.ReadAllText(dataPath), RC4CryptKey);
                 JsonData jd = LitJson.JsonMapper.ToObject(data);
                 
                 if (jd != null)
@@ -834,9 +833,11 @@ public class UserData : Singleton<UserData> {
                     Parse(jd);
                 }
             }
-            catch
+            catch (Exception e)
             {
-                
+                // The defaults below are saved over the file, so the unreadable save is kept aside.
+                Debug.LogError("UserData: the save can't be read, kept as " + dataPath + ".unreadable: " + e.Message);
+                File.Copy(dataPath, dataPath + ".unreadable", true);
             }
         }
 

@@ -1,6 +1,7 @@
 // One short test a job, through the game's classes as the game joins them.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Facebook.Unity;
 using Facebook.Unity.Example;
@@ -447,6 +448,12 @@ public partial class GameTests
         Assert.Equal(user.SwimM, (int)again.SwimM);
         Assert.Equal(user.EatFY, (int)again.EatFY);
         Assert.Equal(user.TaskList.Count, (int)again.TaskList.Count);
+
+        string path = Path.Combine(Application.persistentDataPath, "UserData");
+        string cut = File.ReadAllText(path).Substring(0, 101);
+        File.WriteAllText(path, cut);
+        Fresh("UserData");
+        Assert.Equal(cut, File.ReadAllText(path + ".unreadable"));
     }
 
     [Fact]
