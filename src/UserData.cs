@@ -988,6 +988,17 @@ public class UserData : Singleton<UserData> {
                 }
             }
         }
+        if (jd.Keys.Contains("RoleGiftBagList"))
+        {
+            JsonData ja = jd["RoleGiftBagList"];
+            if (ja.IsArray)
+            {
+                for (int i = 0; i < ja.Count; i++)
+                {
+                    roleGiftBagList.Add((int)ja[i]);
+                }
+            }
+        }
         if (jd.Keys.Contains("TaskList"))
         {
             JsonData jd2 = jd["TaskList"];
@@ -1122,6 +1133,16 @@ public class UserData : Singleton<UserData> {
             for (int i = 0; i < alUnlockedRoleIds.Count; ++i)
             {
                 jw.Write((int)alUnlockedRoleIds[i]);
+            }
+            jw.WriteArrayEnd();
+        }
+        if (roleGiftBagList.Count > 0)
+        {
+            jw.WritePropertyName("RoleGiftBagList");
+            jw.WriteArrayStart();
+            for (int i = 0; i < roleGiftBagList.Count; ++i)
+            {
+                jw.Write((int)roleGiftBagList[i]);
             }
             jw.WriteArrayEnd();
         }

@@ -443,11 +443,13 @@ public partial class GameTests
         Singleton<GameData>.Instance.statisticalData((int)GAParametersName.smCounter, 12.7f);
         Singleton<GameData>.Instance.statisticalData(5, 3);
         Assert.Equal(swim + 12, user.SwimM);
+        user.AddRoleGiftBag(3);
 
         dynamic again = Fresh("UserData");
         Assert.Equal(user.SwimM, (int)again.SwimM);
         Assert.Equal(user.EatFY, (int)again.EatFY);
         Assert.Equal(user.TaskList.Count, (int)again.TaskList.Count);
+        Assert.True((bool)again.CheckRoleGiftBag(3));
 
         string path = Path.Combine(Application.persistentDataPath, "UserData");
         string cut = File.ReadAllText(path).Substring(0, 101);
