@@ -65,7 +65,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
             Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.mAchDistance[3]);
             Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.mAchDistance[4]);
             Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.mAchDistance[5]);
-            Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.mAchDistance[5]);
+            Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.mAchDistance[6]);
         }
     }
 

@@ -432,6 +432,8 @@ public partial class GameTests
         Singleton<GoolglePlaySDK>.Instance.Authenticate();
         Singleton<AchievementsManager>.Instance.UnlockBestDistance(650);
         Assert.Equal(GameIds.Achievements.mAchDistance.Take(3), PlayGamesPlatform.Instance.UnlockedAchievements);
+        Singleton<AchievementsManager>.Instance.UnlockBestDistance(20000);
+        Assert.Equal(GameIds.Achievements.mAchDistance, PlayGamesPlatform.Instance.UnlockedAchievements);
     }
 
     [Fact]
