@@ -124,7 +124,7 @@ public class LanguageManager : Singleton<LanguageManager>
             case SystemLanguage.English: setLanguage("en"); break;
             case SystemLanguage.Estonian: setLanguage("et"); break;
             case SystemLanguage.Faroese: setLanguage("fo"); break;
-            case SystemLanguage.Finnish: setLanguage("fu"); break;
+            case SystemLanguage.Finnish: setLanguage("fi"); break;
             case SystemLanguage.French: setLanguage("fr"); break;
             case SystemLanguage.German: setLanguage("de"); break;
             case SystemLanguage.Greek: setLanguage("el"); break;
