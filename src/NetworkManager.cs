@@ -8,8 +8,8 @@ using UnityEngine;
 using UnityEngine.Networking;
 
 /// <summary>
-/// Callback for a leaderboard request; receives null when the request fails, otherwise the shared
-/// list filled by Parse.
+/// Callback for a leaderboard request; receives null when the request fails, otherwise the
+/// request's own list filled by Parse.
 /// </summary>
 public delegate void eventRank(List<UserInfo> list);
 
@@ -66,19 +66,19 @@ public class NetworkManager : MonoBehaviour {
 	/// Revive board always asks for 10 rows above and 5 below the player.
 	/// </summary>
 	public void getReviveRankingList(eventRank handleRanking) {
-		// Each board clears and reuses one list, so a second request before the first returns
-		// mixes both responses into it.
-		reviveRankingList.Clear();
+		// Each request gets a new list, so a second request before the first returns keeps the
+		// two responses apart.
+		reviveRankingList = new List<UserInfo>();
 		StartCoroutine(loadRankingData(handleRanking,reviveRankingList,10,5));
 	}
 
 	public void getChallengeRankingList(eventRank handleRanking,int rows) {
-		challengeRankingList.Clear();
+		challengeRankingList = new List<UserInfo>();
 		StartCoroutine(loadChallengeRankingData(handleRanking,challengeRankingList,rows));
 	}
 
 	public void getRankingList(eventRank handleRanking,int topRows,int downRows) {
-		rankingList.Clear();
+		rankingList = new List<UserInfo>();
 		StartCoroutine(loadRankingData(handleRanking,rankingList,topRows,downRows));
 	}
 
