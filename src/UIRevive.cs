@@ -55,7 +55,8 @@ public class UIRevive : MonoBehaviour {
         }
 		if (null == list)
             return;
-		// An empty list leaves any earlier data in rankList unchanged.
+		// An empty list leaves any earlier data in rankList unchanged; with none there is nothing
+		// to show.
 		if (list.Count != 0)
 		{
 			rankList.Clear ();
@@ -64,7 +65,7 @@ public class UIRevive : MonoBehaviour {
 				rankList.Add(list[i]);
 			}
 		}
-        if (null == base.gameObject)
+        if (null == this || rankList.Count == 0)
         {
             return;
         }
@@ -140,6 +141,12 @@ public class UIRevive : MonoBehaviour {
             {
                 break;
             }
+        }
+        // With no board row for the player there is nowhere to place it, and the rank stays hidden.
+        if (k == rankList.Count)
+        {
+            rankObj.SetActive(false);
+            return;
         }
         myRank = rankList[k];
         UserInfo nearRank = null;

@@ -270,6 +270,13 @@ public partial class GameTests
         Assert.False(panel);
         Assert.Equal(50, Singleton<UserData>.Instance.EphemeraCount);
         Assert.NotNull(GameObject.Find("UIMainMenu(Clone)"));
+
+        PointServer("http://127.0.0.1:1");
+        panel = Singleton<AssetManager>.Instance.LoadUI("PanelRevive");
+        EngineHost.Frames(2);
+        panel.SendMessage("handleLocalRank", new List<UserInfo>());
+        panel.SendMessage("handleLocalRank", new List<UserInfo> { new UserInfo { Ranking = 9 } });
+        Assert.False(panel.transform.Find("rank").gameObject.activeSelf);
     }
 
     [Fact]
