@@ -417,6 +417,7 @@ public class MainUI : MonoBehaviour
         Singleton<UserData>.Instance.AddUnlockedRoleIds(GlobalManager.GloSelectedRoleId);
         //设置当前正在使用的蝌蚪
         Singleton<UserData>.Instance.CurrentRoleId = GlobalManager.GloSelectedRoleId;
+        roleShowTrigger = FindObjectOfType<RoleShowTrigger>();
         roleShowTrigger.OnBuySuccess();
     }
 

@@ -404,6 +404,7 @@ public class UIMainMenu : MonoBehaviour {
         // current role is always one that is already unlocked.
         Singleton<UserData>.Instance.AddUnlockedRoleIds(GlobalManager.GloSelectedRoleId);
         Singleton<UserData>.Instance.CurrentRoleId = GlobalManager.GloSelectedRoleId;
+        roleShowTrigger = FindObjectOfType<RoleShowTrigger>();
         roleShowTrigger.OnBuySuccess();
     }
 

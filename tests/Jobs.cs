@@ -574,6 +574,13 @@ public partial class GameTests
         Assert.Equal(1, Singleton<UserData>.Instance.CurrentRoleId);
         Assert.Equal("owned_en", trigger.spriteOwned.spriteName);
         Assert.False(trigger.spriteGetRole.gameObject.activeSelf);
+
+        trigger.SendMessage("OnTriggerEnter", locked.GetComponent<Collider>());
+        Make("UI Root");
+        Make("menu", typeof(UIWidget), typeof(MainUI)).GetComponent<MainUI>().OnBuySucceed();
+        Assert.Equal(3, Singleton<UserData>.Instance.CurrentRoleId);
+        Assert.True(trigger.spriteOwned.gameObject.activeSelf && !trigger.spriteGetRole.gameObject.activeSelf);
+        Make("gameOverMenu", typeof(UIWidget), typeof(UIMainMenu)).GetComponent<UIMainMenu>().OnBuySucceed();
     }
 
     [Fact]
