@@ -173,6 +173,11 @@ public class MainUIRank : MonoBehaviour
     /// </summary>
     private void handleRank(List<UserInfo> rankList)
     {
+        // The panel may have been closed while the request was pending.
+        if (null == this)
+        {
+            return;
+        }
         //显示返回按钮
         btnReturnObj.SetActive(true);
         if (rankList == null)

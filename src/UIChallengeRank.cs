@@ -156,6 +156,11 @@ public class UIChallengeRank : MonoBehaviour {
     //handle获得的数据回到
     private void handleRank(List<UserInfo> rankList)
     {
+        // The panel may have been closed while the request was pending.
+        if (null == this)
+        {
+            return;
+        }
         // Element 0 is the player's own entry. An empty list that is not null would throw at the
         // read of rankList[0].
         if (rankList == null)

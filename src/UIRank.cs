@@ -182,6 +182,11 @@ public class UIRank : MonoBehaviour
     /// </summary>
     private void handleRank(System.Collections.Generic.List<UserInfo> rankList)
     {
+        // The panel may have been closed while the request was pending.
+        if (null == this)
+        {
+            return;
+        }
         if (null != btnReturnObj)
         {
             btnReturnObj.SetActive(true);          
