@@ -177,6 +177,7 @@ public class AudioManager:MonoBehaviour
                 return;
             }
             AudioBg.Play();
+            return;
         }
         // Unknown names are ignored. A known name fades out the current track, and the stored name
         // is swapped in after waitTime.
