@@ -29,7 +29,7 @@ public class SnowControll : MonoBehaviour {
 	
 	IEnumerator ChangeSkyColor()
 	{
-		yield return new WaitForSeconds(30);
+		yield return new WaitForSeconds(SnowingTime);
 		stopSnow();
 	}
 	
