@@ -12,13 +12,13 @@ public class WaterWave : MonoBehaviour {
 		Hashtable ht = new Hashtable();
 		ht.Add("scale",ScaleTo);
 		ht.Add("time",Time);
-		ht.Add("easetype",iTween.EaseType.easeOutCubic);
+		ht.Add("easetype",easeType);
 		iTween.ScaleTo(gameObject, ht);
 		
 		Hashtable htt = new Hashtable();
 		htt.Add("amount",0);
 		htt.Add("time",Time);
-		htt.Add("easetype",iTween.EaseType.easeOutCubic);
+		htt.Add("easetype",easeType);
 		htt.Add("oncomplete","destroySelf");
 		htt.Add("oncompletetarget",gameObject);
 		iTween.FadeTo(gameObject,htt);
