@@ -511,9 +511,9 @@ public class PolliwogController : MonoBehaviour
 
     private void closeSafeMode()
     {
-        // Only the looping blink is stopped by name. The role is then left at whatever alpha that
-        // loop last set.
+        // Only the looping blink is stopped by name, so the role's full alpha is set back here.
         iTween.StopByName(this.gameObject, "closeSafeModeWarning");
+        changeAlpha(1f);
         GlobalManager.GloRoleCurrentState = RoleState.None;
     }
 
