@@ -52,7 +52,7 @@ public class UIMainMenu : MonoBehaviour {
         // These anchors stretch the widget over the whole UI Root. Relative 0 pins the left and
         // bottom edges, relative 1 pins the right and top edges, and absolute 0 leaves no pixel
         // inset on any side.
-        UIWidget widgetRoot = base.GetComponent<UIWidget>();
+        UIWidget widgetRoot = GetComponent<UIWidget>();
         widgetRoot.leftAnchor.target = uiRootObj.transform;
         widgetRoot.leftAnchor.relative = 0;
         widgetRoot.leftAnchor.absolute = 0;
@@ -79,10 +79,10 @@ public class UIMainMenu : MonoBehaviour {
         GameObject.Find("UI Root/Camera").transform.Find("labelBestDistance").gameObject.SetActive(true);
         GameObject.Find("UI Root/Camera").transform.Find("labelBestDistance").GetComponent<UILabel>().text = Singleton<UserData>.Instance.BestDistance.ToString();  
 
-        menuListObj = base.transform.FindChild("menuList").gameObject;
+        menuListObj = transform.FindChild("menuList").gameObject;
         menuListObj.SetActive(false);
 
-        spriteMusic = base.transform.Find("music").GetComponent<UISprite>();
+        spriteMusic = transform.Find("music").GetComponent<UISprite>();
 
         // The icon follows the stored music state, so it matches what was chosen in an earlier
         // session.
@@ -109,9 +109,9 @@ public class UIMainMenu : MonoBehaviour {
         spriteAchievementObj = AchievementObj.GetComponent<UISprite>();
         spriteShareObj = ShareObj.GetComponent<UISprite>();
 
-        nguiCameraObj = base.transform.parent.gameObject;
+        nguiCameraObj = transform.parent.gameObject;
 
-        menuBgObj = base.transform.FindChild("Bg").gameObject;
+        menuBgObj = transform.FindChild("Bg").gameObject;
         spriteBg = menuBgObj.GetComponent<UISprite>();
 
         // The background fades from 0.3 to 0.8 alpha, linearly, over 0.5 s. Each frame's value
@@ -122,7 +122,7 @@ public class UIMainMenu : MonoBehaviour {
         ht.Add("time", 0.5f);
         ht.Add("easetype", iTween.EaseType.linear);
         ht.Add("onupdate", "fadeBg");
-        iTween.ValueTo(base.gameObject, ht);
+        iTween.ValueTo(gameObject, ht);
 
         //首页界面显示
         showMenus();
@@ -186,11 +186,11 @@ public class UIMainMenu : MonoBehaviour {
         // When the 0 to 1 fade ends, resetBtnStartDefaultColor runs. The scroll menu list is only
         // shown at that point, after the buttons are visible.
         ht2.Add("oncomplete", "resetBtnStartDefaultColor");
-        ht2.Add("oncompletetarget", base.gameObject);
+        ht2.Add("oncompletetarget", gameObject);
         // fadeSprite receives the value each frame. It must keep that name and a single float
         // parameter for iTween to call it.
         ht2.Add("onupdate", "fadeSprite");
-        iTween.ValueTo(base.gameObject, ht2);
+        iTween.ValueTo(gameObject, ht2);
 
         Hashtable ht3 = new Hashtable();
         ht3.Add("scale", new Vector3(1.5f, 1.5f, 1.5f));
@@ -232,13 +232,13 @@ public class UIMainMenu : MonoBehaviour {
         // uses the English one.
         if (Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional || Application.systemLanguage == SystemLanguage.Chinese)
         {
-            base.gameObject.transform.FindChild("btnStart_EN").gameObject.SetActive(false);
-            base.gameObject.transform.FindChild("btnStart_CH").gameObject.SetActive(true);
+            gameObject.transform.FindChild("btnStart_EN").gameObject.SetActive(false);
+            gameObject.transform.FindChild("btnStart_CH").gameObject.SetActive(true);
         }
         else 
         {
-            base.gameObject.transform.FindChild("btnStart_CH").gameObject.SetActive(false);
-            base.gameObject.transform.FindChild("btnStart_EN").gameObject.SetActive(true);
+            gameObject.transform.FindChild("btnStart_CH").gameObject.SetActive(false);
+            gameObject.transform.FindChild("btnStart_EN").gameObject.SetActive(true);
         }
     }
 
@@ -266,7 +266,7 @@ public class UIMainMenu : MonoBehaviour {
         GameObject uiObj = Singleton<AssetManager>.Instance.LoadUI("UIAbout");
         // The loaded screen is reparented next to this menu, then reset to the local origin at
         // unit scale. This way its prefab transform doesn't carry over under the new parent.
-        uiObj.transform.parent = base.transform.parent;
+        uiObj.transform.parent = transform.parent;
         uiObj.transform.localPosition = new Vector3(0, 0, 0);
         uiObj.transform.localScale = Vector3.one;
     }
@@ -282,7 +282,7 @@ public class UIMainMenu : MonoBehaviour {
         {
             uiObj = Singleton<AssetManager>.Instance.LoadUI("Help_En");
         }
-        uiObj.transform.parent = base.transform.parent;
+        uiObj.transform.parent = transform.parent;
         uiObj.transform.localPosition = new Vector3(0, 0, 0);
         uiObj.transform.localScale = Vector3.one;
     }
@@ -369,7 +369,7 @@ public class UIMainMenu : MonoBehaviour {
         GameObject uiObj = Singleton<AssetManager>.Instance.LoadUI("UIRank");
         // Unlike the other screens, the rank screen is parented under this menu itself, not under
         // its parent.
-        uiObj.transform.parent = base.transform;
+        uiObj.transform.parent = transform;
         uiObj.transform.localPosition = new Vector3(0, 0, 0);
         uiObj.transform.localScale = Vector3.one;
     }
@@ -418,7 +418,7 @@ public class UIMainMenu : MonoBehaviour {
         GlobalManager.GloNowBackClick = BackClickState.Shop;
         AudioManager.PlayAudioEffect(GlobalManager.GloAudioButtonName,AudioEffectType.Normal);
         GameObject uiObj = Singleton<AssetManager>.Instance.LoadUI("UIShop");
-        uiObj.transform.parent = base.transform.parent;
+        uiObj.transform.parent = transform.parent;
         uiObj.transform.localPosition = new Vector3(0, 0, 0);
         uiObj.transform.localScale = Vector3.one;
     }
@@ -456,7 +456,7 @@ public class UIMainMenu : MonoBehaviour {
         // DayGameTime is cast to int, which drops any fraction. For example, 59.9 becomes 59.
         Singleton<TaskManager>.Instance.checkTaskList(4, (int)Singleton<UserData>.Instance.DayGameTime);
         GameObject uiObj = Singleton<AssetManager>.Instance.LoadUI("UITask");
-        uiObj.transform.parent = base.transform.parent;
+        uiObj.transform.parent = transform.parent;
         uiObj.transform.localPosition = new Vector3(0, 0, 0);
         uiObj.transform.localScale = Vector3.one;
     }

@@ -40,22 +40,22 @@ public class UIRank : MonoBehaviour
             || Application.systemLanguage == SystemLanguage.ChineseSimplified
             || Application.systemLanguage == SystemLanguage.ChineseTraditional)
         {
-            base.gameObject.transform.FindChild("RankBg_EN").gameObject.SetActive(false);
-            base.gameObject.transform.FindChild("RankBg_CH").gameObject.SetActive(true);
+            gameObject.transform.FindChild("RankBg_EN").gameObject.SetActive(false);
+            gameObject.transform.FindChild("RankBg_CH").gameObject.SetActive(true);
         }
         else
         {
-            base.gameObject.transform.FindChild("RankBg_CH").gameObject.SetActive(false);
-            base.gameObject.transform.FindChild("RankBg_EN").gameObject.SetActive(true);
+            gameObject.transform.FindChild("RankBg_CH").gameObject.SetActive(false);
+            gameObject.transform.FindChild("RankBg_EN").gameObject.SetActive(true);
         }
 
-        labelRequstRankObj = base.transform.FindChild("labelRequstRank").gameObject;
+        labelRequstRankObj = transform.FindChild("labelRequstRank").gameObject;
         labelRequstRankObj.SetActive(false);       
 
-        btnReturnObj = base.transform.FindChild("btnReturn").gameObject;
+        btnReturnObj = transform.FindChild("btnReturn").gameObject;
         btnReturnObj.SetActive(true);
 
-        inputObj = base.transform.FindChild("input").gameObject;
+        inputObj = transform.FindChild("input").gameObject;
         texInput = inputObj.GetComponent<UITexture>();
         inputField = inputObj.GetComponent<UIInput>();
         // The placeholder text is kept in inputTip so OnClickInputOK can tell untouched
@@ -72,7 +72,7 @@ public class UIRank : MonoBehaviour
         // animation ends.
         labelInput.color = new Color(1f, 1f, 1f, 0f);
         inputObj.SetActive(false);       
-        rankGrid = base.transform.FindChild("rankList/Grid").gameObject;
+        rankGrid = transform.FindChild("rankList/Grid").gameObject;
         grid = rankGrid.GetComponent<UIGrid>();
         CheckNickName();
     }
@@ -118,10 +118,10 @@ public class UIRank : MonoBehaviour
         args.Add("easetype", iTween.EaseType.easeInExpo);
         args.Add("onupdate", "changeSpriteInputAmount");
         args.Add("oncomplete", "showBtnOk");
-        args.Add("oncompletetarget", base.gameObject);
+        args.Add("oncompletetarget", gameObject);
         // Tweens fillAmount from 0 to 1 over 0.5 s through changeSpriteInputAmount. The OK and
         // Cancel buttons only appear once it completes.
-        iTween.ValueTo(base.gameObject, args);
+        iTween.ValueTo(gameObject, args);
     }
    
     void changeSpriteInputAmount(float value)
@@ -156,9 +156,9 @@ public class UIRank : MonoBehaviour
     {
         // Destroy takes effect at the end of the frame, so the transform and its parent can still
         // be read below.
-        Destroy(base.gameObject);
-        UIMainMenu m = base.transform.parent.GetComponent<UIMainMenu>();
-        MainUI ui = base.transform.parent.GetComponent<MainUI>();
+        Destroy(gameObject);
+        UIMainMenu m = transform.parent.GetComponent<UIMainMenu>();
+        MainUI ui = transform.parent.GetComponent<MainUI>();
         if (null != m)
         {
             m.OnReturnFromRank();

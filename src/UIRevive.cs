@@ -24,14 +24,14 @@ public class UIRevive : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        rankObj = base.transform.FindChild("rank").gameObject;
-        rankGrid = base.transform.FindChild("rank/rankList/Grid").gameObject;
+        rankObj = transform.FindChild("rank").gameObject;
+        rankGrid = transform.FindChild("rank/rankList/Grid").gameObject;
         rankObj.SetActive(false);
-		counterProgressObj = base.transform.FindChild("progress/fg").gameObject;
+		counterProgressObj = transform.FindChild("progress/fg").gameObject;
 		labelCounterProgress = counterProgressObj.GetComponent<UISprite> ();
-		labelEphemeraCount = base.transform.FindChild("ephemera/count").GetComponent<UILabel>();
+		labelEphemeraCount = transform.FindChild("ephemera/count").GetComponent<UILabel>();
         labelEphemeraCount.text = GlobalManager.GloNeedEphemeraCountToRevive.ToString();
-        labelM = base.transform.FindChild("rank/tip/m").GetComponent<UILabel>();
+        labelM = transform.FindChild("rank/tip/m").GetComponent<UILabel>();
         // The handler is attached before the request so the response is never missed.
         handleRank += new eventRank(handleLocalRank);
         getRankList();
@@ -89,8 +89,8 @@ public class UIRevive : MonoBehaviour {
         args.Add("time", 5);
         args.Add("onupdate", "updateProgress");
         args.Add("oncomplete", "gameOver");
-        args.Add("oncompletetarget", base.gameObject);
-        iTween.ValueTo(base.gameObject, args);
+        args.Add("oncompletetarget", gameObject);
+        iTween.ValueTo(gameObject, args);
     }
 
     void updateProgress(float value)
@@ -101,7 +101,7 @@ public class UIRevive : MonoBehaviour {
     void gameOver()
     {
         UIManager.instance.OnGameOver();
-        Destroy(base.gameObject);
+        Destroy(gameObject);
     }
 
     #endregion
@@ -112,7 +112,7 @@ public class UIRevive : MonoBehaviour {
         AudioManager.PlayAudioEffect(GlobalManager.GloAudioStartName, AudioEffectType.Normal);
         // Destroying this object below also removes its iTween component, which stops the
         // countdown.
-        base.StopCoroutine("CountDown");
+        StopCoroutine("CountDown");
         UIManager.instance.DecreaseEphemeraCount(GlobalManager.GloNeedEphemeraCountToRevive);
         // Task type 7 is updated with the player's revive count for the day.
         Singleton<TaskManager>.Instance.checkTaskList(7, Singleton<UserData>.Instance.DayReviveCount);
@@ -121,7 +121,7 @@ public class UIRevive : MonoBehaviour {
         Singleton<GameData>.Instance.statisticalData(7, 1);
         Singleton<AchievementsManager>.Instance.UnlockReviveCount(Singleton<UserData>.Instance.RevivieCount);
         UIManager.instance.OnRevive();
-        Destroy(base.gameObject);
+        Destroy(gameObject);
     }
 
 

@@ -6,6 +6,6 @@ using UnityEngine;
 public class UIRoleShow : MonoBehaviour {
 	public void OnClickReturn()
 	{
-        Destroy(base.gameObject);
+        Destroy(gameObject);
 	}
 }

@@ -42,7 +42,7 @@ public class UIShop : MonoBehaviour {
     {
         GlobalManager.GloNowBackClick = BackClickState.Menu;
         AudioManager.PlayAudioEffect(GlobalManager.GloAudioButtonName, AudioEffectType.Normal);
-        Destroy(base.gameObject);
+        Destroy(gameObject);
     }
 
     private string GetOrderId()

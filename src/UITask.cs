@@ -21,12 +21,12 @@ public class UITask : MonoBehaviour {
 
 	void Start()
 	{
-		requestFailLbel = base.transform.FindChild("labelRequstTask").gameObject;
+		requestFailLbel = transform.FindChild("labelRequstTask").gameObject;
 		requestFailLbel.SetActive (false);
 
-		taskGrid = base.transform.FindChild ("TaskList/Grid").gameObject;
+		taskGrid = transform.FindChild ("TaskList/Grid").gameObject;
 
-		taskReward = base.transform.FindChild ("UITaskReward").gameObject;
+		taskReward = transform.FindChild ("UITaskReward").gameObject;
 
 		judgeTaskList ();
 	}
@@ -198,7 +198,7 @@ public class UITask : MonoBehaviour {
 	{
         GlobalManager.GloNowBackClick = BackClickState.Menu;
         AudioManager.PlayAudioEffect(GlobalManager.GloAudioButtonName, AudioEffectType.Normal);
-		Destroy (base.gameObject);
+		Destroy (gameObject);
 	}
 
 	void refreshTaskUI(TaskItem task)
