@@ -245,7 +245,7 @@ public class MainUIRank : MonoBehaviour
         if (myRankObj != null)
         {
             UICenterOnChild centerOnChild = rankGrid.GetComponent<UICenterOnChild>();
-            centerOnChild.onFinished = new SpringPanel.OnFinished(OnCenterFinishedCallback);
+            centerOnChild.onFinished = OnCenterFinishedCallback;
             centerOnChild.CenterOn(myRankObj.transform);
         }
         Resources.UnloadUnusedAssets();

@@ -28,7 +28,7 @@ public class UIRank : MonoBehaviour
     {
         // Subscribed in Awake so the handler is in place before Start calls CheckNickName, which
         // may request the list right away.
-        rankHandler += new eventRank(handleRank);
+        rankHandler += handleRank;
         instance = this;
     }
 

@@ -33,7 +33,7 @@ public class UIRevive : MonoBehaviour {
         labelEphemeraCount.text = GlobalManager.GloNeedEphemeraCountToRevive.ToString();
         labelM = transform.FindChild("rank/tip/m").GetComponent<UILabel>();
         // The handler is attached before the request so the response is never missed.
-        handleRank += new eventRank(handleLocalRank);
+        handleRank += handleLocalRank;
         getRankList();
         CountDown();
     }
