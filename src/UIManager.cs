@@ -245,8 +245,6 @@ public class UIManager : MonoBehaviour
     {
         float currentDistance = roleCurrentPos.y - RoleStartPos.position.y;
 
-        string mdis = currentDistance.ToString();
-
         int distance = (int)currentDistance;
 
         labelDistance.text = distance.ToString();
@@ -261,7 +259,7 @@ public class UIManager : MonoBehaviour
 
         // Distance climbed inside the current season, e.g. distance 420 with the season entered at
         // 300 gives 120.
-        int ErMoveDistance = distance -GlobalManager.GloEnterSeasonDistance ;
+        int seasonDistance = distance -GlobalManager.GloEnterSeasonDistance ;
 
 
         // Main seasons wait until their set distance is passed, then jump to the Tail state and
@@ -277,11 +275,10 @@ public class UIManager : MonoBehaviour
                 break;
             case SeasonState.Spring:
                 {
-                    if (ErMoveDistance > GlobalManager.GloSeasonSpringDistance)
+                    if (seasonDistance > GlobalManager.GloSeasonSpringDistance)
                     {
-                       int num = (int)SeasonState.SpringTail;
-                       GlobalManager.GloNextSeason = (SeasonState)num;
-                       GlobalManager.GloCurrentSeason = (SeasonState)num;
+                       GlobalManager.GloNextSeason = SeasonState.SpringTail;
+                       GlobalManager.GloCurrentSeason = SeasonState.SpringTail;
                        GlobalManager.GloEnterSeasonDistance += GlobalManager.GloSeasonSpringDistance;
                     }
 
@@ -292,7 +289,7 @@ public class UIManager : MonoBehaviour
                 {
                     // The rain is spawned 250 units above the role; the null check keeps it to one
                     // instance until StopRain.
-                    float playerPosition = roleObj.transform.position.y; ;
+                    float playerPosition = roleObj.transform.position.y;
 
                     if (null == rainObj)
                     {
@@ -312,11 +309,10 @@ public class UIManager : MonoBehaviour
 
             case SeasonState.Summer:
                 {
-                    if (ErMoveDistance > GlobalManager.GloSeasonSummerDistance)
+                    if (seasonDistance > GlobalManager.GloSeasonSummerDistance)
                     {
-                        int num=(int)SeasonState.SummerTail;
-                        GlobalManager.GloNextSeason= (SeasonState)num;
-                        GlobalManager.GloCurrentSeason=(SeasonState)num;
+                        GlobalManager.GloNextSeason = SeasonState.SummerTail;
+                        GlobalManager.GloCurrentSeason = SeasonState.SummerTail;
                         GlobalManager.GloEnterSeasonDistance += GlobalManager.GloSeasonSummerDistance;
                         // While seasons are locked, summer end rains about one time in three
                         // (values 66 to 99 out of 0 to 99).
@@ -351,11 +347,10 @@ public class UIManager : MonoBehaviour
                
                 break;
             case SeasonState.Autumn:
-                if (ErMoveDistance>GlobalManager.GloSeasonAutumnDistance)
+                if (seasonDistance>GlobalManager.GloSeasonAutumnDistance)
                 {
-                    int num = (int)SeasonState.AutumnTail;
-                    GlobalManager.GloNextSeason = (SeasonState)num;
-                    GlobalManager.GloCurrentSeason=(SeasonState)num;
+                    GlobalManager.GloNextSeason = SeasonState.AutumnTail;
+                    GlobalManager.GloCurrentSeason = SeasonState.AutumnTail;
                     GlobalManager.GloEnterSeasonDistance += GlobalManager.GloSeasonAutumnDistance;
                 }
                 break;
@@ -372,11 +367,10 @@ public class UIManager : MonoBehaviour
                 break;
             case SeasonState.Winter:
                 {
-                    if (ErMoveDistance > GlobalManager.GloSeasonWinterDistance)
+                    if (seasonDistance > GlobalManager.GloSeasonWinterDistance)
                     {
-                       int num=(int)SeasonState.WinterTail;
-                        GlobalManager.GloNextSeason=(SeasonState)num;
-                        GlobalManager.GloCurrentSeason=(SeasonState)num;
+                        GlobalManager.GloNextSeason = SeasonState.WinterTail;
+                        GlobalManager.GloCurrentSeason = SeasonState.WinterTail;
                         GlobalManager.GloEnterSeasonDistance += GlobalManager.GloSeasonWinterDistance;
                     }
                 }
@@ -401,11 +395,10 @@ public class UIManager : MonoBehaviour
                     }
                 }
 
-                if (ErMoveDistance > GlobalManager.GloSeasonMidWinterDistance)
+                if (seasonDistance > GlobalManager.GloSeasonMidWinterDistance)
                 {
-                    int num = (int)SeasonState.LateWinterHead;
-                    GlobalManager.GloNextSeason = (SeasonState)num;
-                    GlobalManager.GloCurrentSeason = (SeasonState)num;
+                    GlobalManager.GloNextSeason = SeasonState.LateWinterHead;
+                    GlobalManager.GloCurrentSeason = SeasonState.LateWinterHead;
                     GlobalManager.GloEnterSeasonDistance += GlobalManager.GloSeasonMidWinterDistance;
                 }
                 break;
@@ -416,11 +409,10 @@ public class UIManager : MonoBehaviour
 
             case SeasonState.LateWinter:
                 {
-                    if (ErMoveDistance > GlobalManager.GloSeasonLateWinterDistance)
+                    if (seasonDistance > GlobalManager.GloSeasonLateWinterDistance)
                     {
-                        int num = (int)SeasonState.LateWinterTail;
-                        GlobalManager.GloNextSeason = (SeasonState)num;
-                        GlobalManager.GloCurrentSeason = (SeasonState)num;
+                        GlobalManager.GloNextSeason = SeasonState.LateWinterTail;
+                        GlobalManager.GloCurrentSeason = SeasonState.LateWinterTail;
                         GlobalManager.GloEnterSeasonDistance += GlobalManager.GloSeasonLateWinterDistance;
                     }
                 }
