@@ -34,10 +34,10 @@ public class TaskInfo : MonoBehaviour
 
 	void checkTask() {
 		onGetTaskInfoDone += this.getTaskInfoDone;
-		StartCoroutine (getVersionInfo (onGetTaskInfoDone));
+		StartCoroutine (getTaskInfo (onGetTaskInfoDone));
 	}
 	
-	IEnumerator getVersionInfo(System.Action<string> result) {
+	IEnumerator getTaskInfo(System.Action<string> result) {
 		WWWForm form = new WWWForm ();
 		form.AddField ("package-name", packageName);
 		form.AddField ("channel", "GooglePlay");
@@ -203,9 +203,9 @@ public class TaskInfo : MonoBehaviour
 			}
 		}
 		for (int i = Singleton<UserData>.Instance.TaskList.Count - 1; i >= 0; i--) {
-			if ((int)Singleton<UserData>.Instance.TaskList [i].TaskClass == 0) {
-				int num = Singleton<UserData>.Instance.TaskList [i].Id;
-				if (!taskIdList.Contains (num)) {
+			if (Singleton<UserData>.Instance.TaskList [i].TaskClass == TaskClass.Day) {
+				int taskId = Singleton<UserData>.Instance.TaskList [i].Id;
+				if (!taskIdList.Contains (taskId)) {
 					Singleton<UserData>.Instance.RemoveToTaskList (Singleton<UserData>.Instance.TaskList [i]);
 				}
 			}
@@ -213,7 +213,7 @@ public class TaskInfo : MonoBehaviour
 	}
 
 	void resetTaskList(TaskItem task) {
-		if ((int)task.TaskClass == 0) {
+		if (task.TaskClass == TaskClass.Day) {
 			isResetTaskList = true;
 		}
 	}

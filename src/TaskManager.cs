@@ -11,8 +11,7 @@ public class TaskManager : Singleton<TaskManager> {
         checkIsClearData();
         for (int j = Singleton<UserData>.Instance.TaskList.Count,i=0; i < j; i++)
         {
-            TaskItem task = new TaskItem();
-            task = Singleton<UserData>.Instance.TaskList[i];
+            TaskItem task = Singleton<UserData>.Instance.TaskList[i];
             verifyTaskLits( task, taskId, nowCompleteTarget);
         }
     }
