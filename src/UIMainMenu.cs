@@ -204,28 +204,12 @@ public class UIMainMenu : MonoBehaviour {
         ht4.Add("easetype", iTween.EaseType.easeOutExpo);
         iTween.ScaleFrom(OpenShopSceneObj, ht4);
 
-        Hashtable html = new Hashtable();
-        html.Add("scale", new Vector3(1.5f, 1.5f, 1.5f));
-        html.Add("time", 0.2f);
-        html.Add("easetype", iTween.EaseType.easeOutExpo);
         iTween.ScaleFrom(MusicObj, ht);
 
-        Hashtable ht5 = new Hashtable();
-        ht5.Add("scale", new Vector3(1.5f, 1.5f, 1.5f));
-        ht5.Add("time", 0.2f);
-        ht5.Add("easetype", iTween.EaseType.easeOutExpo);
         iTween.ScaleFrom(ThumbsObj, ht);
 
-        Hashtable ht6 = new Hashtable();
-        ht6.Add("scale", new Vector3(1.5f, 1.5f, 1.5f));
-        ht6.Add("time", 0.2f);
-        ht6.Add("easetype", iTween.EaseType.easeOutExpo);
         iTween.ScaleFrom(AchievementObj, ht);
 
-        Hashtable ht7 = new Hashtable();
-        ht7.Add("scale", new Vector3(1.5f, 1.5f, 1.5f));
-        ht7.Add("time", 0.2f);
-        ht7.Add("easetype", iTween.EaseType.easeOutExpo);
         iTween.ScaleFrom(ShareObj, ht);
 
         // All three Chinese system languages use the Chinese start button. Every other language
@@ -312,19 +296,19 @@ public class UIMainMenu : MonoBehaviour {
         uibuttonRank.normalSprite = spriteRank.spriteName;
         uibuttonRank.pressedSprite = spriteRank.spriteName;
 		
-		UISprite spriteChallenge = menuListObj.transform.FindChild("Scroll View/wrapContent/Help/btn").GetComponent<UISprite>();
+		UISprite spriteHelp = menuListObj.transform.FindChild("Scroll View/wrapContent/Help/btn").GetComponent<UISprite>();
+        spriteString = spriteHelp.transform.GetComponent<SpriteLanguageControll>().SpriteNameKey;
+        spriteHelp.spriteName = Singleton<LanguageManager>.Instance.getValue(spriteString);
+        UIButton uibuttonHelp = spriteHelp.transform.GetComponent<UIButton>();
+        uibuttonHelp.normalSprite = spriteHelp.spriteName;
+        uibuttonHelp.pressedSprite = spriteHelp.spriteName;
+		
+		UISprite spriteChallenge = menuListObj.transform.FindChild("Scroll View/wrapContent/Challenge/btn").GetComponent<UISprite>();
         spriteString = spriteChallenge.transform.GetComponent<SpriteLanguageControll>().SpriteNameKey;
         spriteChallenge.spriteName = Singleton<LanguageManager>.Instance.getValue(spriteString);
         UIButton uibuttonChallenge = spriteChallenge.transform.GetComponent<UIButton>();
         uibuttonChallenge.normalSprite = spriteChallenge.spriteName;
         uibuttonChallenge.pressedSprite = spriteChallenge.spriteName;
-		
-		UISprite spriteShop = menuListObj.transform.FindChild("Scroll View/wrapContent/Challenge/btn").GetComponent<UISprite>();
-        spriteString = spriteShop.transform.GetComponent<SpriteLanguageControll>().SpriteNameKey;
-        spriteShop.spriteName = Singleton<LanguageManager>.Instance.getValue(spriteString);
-        UIButton uibuttonShop = spriteShop.transform.GetComponent<UIButton>();
-        uibuttonShop.normalSprite = spriteShop.spriteName;
-        uibuttonShop.pressedSprite = spriteShop.spriteName;
     }
 
 
