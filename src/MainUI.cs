@@ -226,21 +226,21 @@ public class MainUI : MonoBehaviour
     /// </summary>
     public void Help_View()
     {
-        GameObject aboutUI;
+        GameObject helpUI;
         // The same Chinese check as Start; any other language gets the English help screen.
         if (Application.systemLanguage == SystemLanguage.ChineseSimplified ||
             Application.systemLanguage == SystemLanguage.ChineseTraditional ||
             Application.systemLanguage == SystemLanguage.Chinese)
         {
-            aboutUI = Singleton<AssetManager>.Instance.LoadUI("Help_");
+            helpUI = Singleton<AssetManager>.Instance.LoadUI("Help_");
         }
         else
         {
-            aboutUI = Singleton<AssetManager>.Instance.LoadUI("Help_En");
+            helpUI = Singleton<AssetManager>.Instance.LoadUI("Help_En");
         }
-        aboutUI.transform.parent = this.transform.parent;
-        aboutUI.transform.localPosition = new Vector3(0, 0, 0);
-        aboutUI.transform.localScale = Vector3.one;
+        helpUI.transform.parent = this.transform.parent;
+        helpUI.transform.localPosition = new Vector3(0, 0, 0);
+        helpUI.transform.localScale = Vector3.one;
     }
 
     #endregion
@@ -255,11 +255,11 @@ public class MainUI : MonoBehaviour
         UISprite rankSprite = menuListObj.transform.FindChild("Scroll View/wrapContent/rank/btn").GetComponent<UISprite>();
         string spriteNamekey = rankSprite.transform.GetComponent<SpriteLanguageControll>().SpriteNameKey;
         rankSprite.spriteName = Singleton<LanguageManager>.Instance.getValue(spriteNamekey);
-        UIButton rankSritpe = rankSprite.transform.GetComponent<UIButton>();
+        UIButton rankButton = rankSprite.transform.GetComponent<UIButton>();
         // The normal and pressed sprites are set to the localized name as well; otherwise UIButton
         // would swap back to the original sprite when its state changes.
-        rankSritpe.normalSprite = rankSprite.spriteName;
-        rankSritpe.pressedSprite = rankSprite.spriteName;
+        rankButton.normalSprite = rankSprite.spriteName;
+        rankButton.pressedSprite = rankSprite.spriteName;
 
         UISprite helpSprite = menuListObj.transform.FindChild("Scroll View/wrapContent/Help/btn").GetComponent<UISprite>();
         spriteNamekey = helpSprite.transform.GetComponent<SpriteLanguageControll>().SpriteNameKey;
@@ -309,10 +309,10 @@ public class MainUI : MonoBehaviour
         AudioManager.PlayAudioEffect(GlobalManager.GloAudioStartName, AudioEffectType.Normal);
 
         //加载并实例化挑战排行界面
-        GameObject bagUI = Singleton<AssetManager>.Instance.LoadUI("UIChallengeRank");
-        bagUI.transform.parent = nguiCameraObj.transform;
-        bagUI.transform.localPosition = new Vector3(0, 0, 0);
-        bagUI.transform.localScale = Vector3.one;
+        GameObject challengeRankUI = Singleton<AssetManager>.Instance.LoadUI("UIChallengeRank");
+        challengeRankUI.transform.parent = nguiCameraObj.transform;
+        challengeRankUI.transform.localPosition = new Vector3(0, 0, 0);
+        challengeRankUI.transform.localScale = Vector3.one;
         //判断是否是中文
         if (Application.systemLanguage == SystemLanguage.ChineseSimplified ||
             Application.systemLanguage == SystemLanguage.ChineseTraditional ||
@@ -320,13 +320,13 @@ public class MainUI : MonoBehaviour
         {
             // The challenge rank screen holds both language variants, and only the matching one is
             // left active.
-            bagUI.transform.FindChild("EN_").gameObject.SetActive(false);
-            bagUI.transform.FindChild("CH_").gameObject.SetActive(true);
+            challengeRankUI.transform.FindChild("EN_").gameObject.SetActive(false);
+            challengeRankUI.transform.FindChild("CH_").gameObject.SetActive(true);
         }
         else
         {
-            bagUI.transform.FindChild("CH_").gameObject.SetActive(false);
-            bagUI.transform.FindChild("EN_").gameObject.SetActive(true);
+            challengeRankUI.transform.FindChild("CH_").gameObject.SetActive(false);
+            challengeRankUI.transform.FindChild("EN_").gameObject.SetActive(true);
         }
     }
 
@@ -457,9 +457,9 @@ public class MainUI : MonoBehaviour
         Singleton<TaskManager>.Instance.checkIsClearData();
         Singleton<TaskManager>.Instance.checkTaskList(4, (int)Singleton<UserData>.Instance.DayGameTime);
         
-        GameObject shopUI = Singleton<AssetManager>.Instance.LoadUI("UITask");
-        shopUI.transform.parent = this.transform.parent;
-        shopUI.transform.localPosition = new Vector3(0, 0, 0);
-        shopUI.transform.localScale = Vector3.one;
+        GameObject taskUI = Singleton<AssetManager>.Instance.LoadUI("UITask");
+        taskUI.transform.parent = this.transform.parent;
+        taskUI.transform.localPosition = new Vector3(0, 0, 0);
+        taskUI.transform.localScale = Vector3.one;
     }
 }
