@@ -155,11 +155,11 @@ public class NetworkManager : MonoBehaviour {
 		// A top-level "rank" becomes the first entry, holding only the player's own rank; list
 		// entries follow it.
 		if (jd.Keys.Contains ("rank")) {
-			UserInfo userinfo_2 = new UserInfo ();
+			UserInfo myRank = new UserInfo ();
 			// Rank and score go through int.Parse on the JSON text, so a non-integer value throws
 			// here.
-			userinfo_2.Ranking = int.Parse (jd ["rank"].ToString ());
-			list.Add (userinfo_2);
+			myRank.Ranking = int.Parse (jd ["rank"].ToString ());
+			list.Add (myRank);
 		}
 		if (jd.Keys.Contains ("ranklist")) {
 			JsonData temp = jd ["ranklist"];

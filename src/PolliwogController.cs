@@ -320,16 +320,16 @@ public class PolliwogController : MonoBehaviour
         Vector3 direction;
         Generator gen = this.transform.GetComponent<Generator>();
         AudioManager.PlayAudioEffect("S07 End A", AudioEffectType.Normal);
-        foreach (GameObject parentList in gen.objectsList)
+        foreach (GameObject group in gen.objectsList)
         {
-            foreach (Transform childList in parentList.transform)
+            foreach (Transform child in group.transform)
             {
-                direction = rolePos - childList.position;
+                direction = rolePos - child.position;
                 Hashtable itweenParam = new Hashtable();
                 itweenParam.Add("amount", direction.normalized * 2f);
                 itweenParam.Add("time", 1);
                 itweenParam.Add("easetype", iTween.EaseType.easeOutCubic);
-                iTween.MoveAdd(childList.gameObject, itweenParam);
+                iTween.MoveAdd(child.gameObject, itweenParam);
             }
         }
     }

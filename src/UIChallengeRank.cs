@@ -143,8 +143,8 @@ public class UIChallengeRank : MonoBehaviour {
         Singleton<GameData>.Instance.statisticalData(8, 1);
         // Range(0, 100) returns 0 to 99, so a value of 0 to 30 gives 31 chances in 100 of
         // requesting an interstitial ad.
-        int sum = UnityEngine.Random.Range(0, 100);
-        if (sum >= 0 && sum <= 30)
+        int adChance = UnityEngine.Random.Range(0, 100);
+        if (adChance >= 0 && adChance <= 30)
         {
             ShowADS.istance.RequestInterstitial();
             GlobalManager.IsTrueForADS = true;

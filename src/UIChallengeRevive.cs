@@ -130,10 +130,10 @@ public class UIChallengeRevive : MonoBehaviour {
                 else
                 {
                     // Not enough currency opens the shop over this screen, and no revive is used.
-                    GameObject a = Singleton<AssetManager>.Instance.LoadUI("UIShop");
-                    a.transform.parent = transform.parent;
-                    a.transform.localPosition = new Vector3(0f, 0f, 0f);
-                    a.transform.localScale = Vector3.one;
+                    GameObject shopUI = Singleton<AssetManager>.Instance.LoadUI("UIShop");
+                    shopUI.transform.parent = transform.parent;
+                    shopUI.transform.localPosition = new Vector3(0f, 0f, 0f);
+                    shopUI.transform.localScale = Vector3.one;
                 }
             }
         }

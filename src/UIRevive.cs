@@ -165,7 +165,7 @@ public class UIRevive : MonoBehaviour {
 		}
         int start = 1;
         // Shows up to three rows above the player. For example, with k = 6, j = 5 and start = 3,
-        // rows 3 to 6 are drawn, making temp 4.
+        // rows 3 to 6 are drawn, making shownRows 4.
         if (j >= 0 && j < 3)
         {
             start = 1;
@@ -174,7 +174,7 @@ public class UIRevive : MonoBehaviour {
         {
             start = j - 2;
         }
-        int temp = 0;
+        int shownRows = 0;
         for (int i = start; i <= k; i++)
         {
             GameObject rankItemObj;
@@ -214,12 +214,12 @@ public class UIRevive : MonoBehaviour {
             {
                 spriteFlag.spriteName = "default";
             }
-            temp++;
+            shownRows++;
         }
-        int num = 5;
+        int viewRows = 5;
         // Pads the view to 5 rows with entries below the player, bounded by the end of the list.
-        // With temp 4, one extra row is added.
-        int extraRank = num - temp;
+        // With shownRows 4, one extra row is added.
+        int extraRank = viewRows - shownRows;
         for (int i = k + 1; i <= k + extraRank && i < rankList.Count; i++)
         {
             GameObject rankItemObj = Singleton<AssetManager>.Instance.LoadUI("rankItem");
