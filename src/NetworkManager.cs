@@ -162,28 +162,28 @@ public class NetworkManager : MonoBehaviour {
 			list.Add (myRank);
 		}
 		if (jd.Keys.Contains ("ranklist")) {
-			JsonData temp = jd ["ranklist"];
-			for (int i = 0; i < temp.Count; i++) {
+			JsonData rankListJd = jd ["ranklist"];
+			for (int i = 0; i < rankListJd.Count; i++) {
 				UserInfo userInfo = new UserInfo ();
-				JsonData itemList = temp [i];
+				JsonData rankJd = rankListJd [i];
 
-				if (itemList.Keys.Contains ("rank")) {
-					userInfo.Ranking = int.Parse (itemList ["rank"].ToString ());
+				if (rankJd.Keys.Contains ("rank")) {
+					userInfo.Ranking = int.Parse (rankJd ["rank"].ToString ());
 				}
-				if (itemList.Keys.Contains ("nickname")) {
-					userInfo.NickName = (string)itemList ["nickname"];
-				}
-
-				if (itemList.Keys.Contains ("score")) {
-					userInfo.BestScore = int.Parse (itemList ["score"].ToString ());
+				if (rankJd.Keys.Contains ("nickname")) {
+					userInfo.NickName = (string)rankJd ["nickname"];
 				}
 
-				if (itemList.Keys.Contains ("country")) {
-					userInfo.Country = (string)itemList ["country"];
+				if (rankJd.Keys.Contains ("score")) {
+					userInfo.BestScore = int.Parse (rankJd ["score"].ToString ());
 				}
 
-				if(itemList.Keys.Contains("count")){
-					userInfo.reviveCount = Int32.Parse(itemList["count"].ToString());
+				if (rankJd.Keys.Contains ("country")) {
+					userInfo.Country = (string)rankJd ["country"];
+				}
+
+				if(rankJd.Keys.Contains("count")){
+					userInfo.reviveCount = Int32.Parse(rankJd["count"].ToString());
 				}
 
 				list.Add (userInfo);

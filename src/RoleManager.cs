@@ -149,26 +149,26 @@ public class RoleManager:Singleton<RoleManager> {
 
 	void Parse(JsonData jd) {
 		for (int i = 0; i < jd.Count; i++) {
-			JsonData itemList = jd [i];
+			JsonData roleJd = jd [i];
 			RoleProp rp = new RoleProp ();
-			if (itemList.Keys.Contains ("Id")) {
-				rp.Id = (int)itemList ["Id"];
+			if (roleJd.Keys.Contains ("Id")) {
+				rp.Id = (int)roleJd ["Id"];
 			}
-			if (itemList.Keys.Contains ("Name")) {
-				rp.Name = (string)itemList ["Name"];
+			if (roleJd.Keys.Contains ("Name")) {
+				rp.Name = (string)roleJd ["Name"];
 			}
-			if (itemList.Keys.Contains ("Price")) {
-				rp.Price = float.Parse(itemList ["Price"].ToString());
+			if (roleJd.Keys.Contains ("Price")) {
+				rp.Price = float.Parse(roleJd ["Price"].ToString());
 			}
-			if (itemList.Keys.Contains ("PriceType")) {
-				rp.PriceType = (int)itemList ["PriceType"];
+			if (roleJd.Keys.Contains ("PriceType")) {
+				rp.PriceType = (int)roleJd ["PriceType"];
 			}
-			if (itemList.Keys.Contains ("ItemId")) {
-				rp.ItemId = (string)itemList ["ItemId"];
+			if (roleJd.Keys.Contains ("ItemId")) {
+				rp.ItemId = (string)roleJd ["ItemId"];
 			}
-			if (itemList.Keys.Contains ("Rate")) {
+			if (roleJd.Keys.Contains ("Rate")) {
 				
-				rp.Rate = (int)itemList ["Rate"];
+				rp.Rate = (int)roleJd ["Rate"];
 				// The total keeps growing if Init runs twice, as does the role list.
 				roleRateCount += rp.Rate;
 				
