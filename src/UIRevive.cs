@@ -77,7 +77,7 @@ public class UIRevive : MonoBehaviour {
     }
 
 	#endregion
-    #region CountDonw
+    #region CountDown
 
     void CountDown()
     {
