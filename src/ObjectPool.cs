@@ -192,7 +192,7 @@ public class ObjectPool:Singleton<ObjectPool> {
 			break;
 		case SeasonState.LateWinter:
 			//随机荷花
-			index = UnityEngine.Random.Range (0, Singleton<ObjectPool>.Instance.availableLateWinterObjects.Count);
+			index = UnityEngine.Random.Range (0, availableLateWinterObjects.Count);
 			obj = (GameObject)availableLateWinterObjects [index];
 			availableLateWinterObjects.Remove (obj);
 			
