@@ -93,12 +93,12 @@ public class AudioManager:MonoBehaviour
         // KeyNotFoundException.
         AudioLand.clip = DicAudioClip[GlobalManager.GloAudioLandscapeName];
         AudioMove.clip = DicAudioClip[GlobalManager.GloAudioMoveName];
-        AudioBg.clip = DicAudioClip[GlobalManager.GloSeasonMusicName[0]];
+        AudioBg.clip = DicAudioClip[GlobalManager.GloSeasonMusicName[(int)FourSeasonsState.Spring]];
         AudioBg.volume = 1;
         AudioBg.Play();
         AudioLand.Play();
         // The clip already matches and is playing, so this call returns without starting a fade.
-        PlayBgMusic(GlobalManager.GloSeasonMusicName[0]);
+        PlayBgMusic(GlobalManager.GloSeasonMusicName[(int)FourSeasonsState.Spring]);
         
     }
 

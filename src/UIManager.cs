@@ -737,7 +737,7 @@ public class UIManager : MonoBehaviour
 
     public void OnClickStartGame()
     {
-        AudioManager.PlayBgMusic(GlobalManager.GloSeasonMusicName[0]);
+        AudioManager.PlayBgMusic(GlobalManager.GloSeasonMusicName[(int)FourSeasonsState.Spring]);
         AudioManager.PlayMoveBGMusic();
         NextSceneShow.SetActive(true);
         fadeSceneObj.GetComponent<TweenAlpha>().enabled=true;
