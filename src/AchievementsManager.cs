@@ -122,9 +122,9 @@ public class AchievementsManager : Singleton<AchievementsManager> {
     /// <summary>
     /// Unlocks the single scene achievement only when the caller passes true; false does nothing.
     /// </summary>
-    public void UnlockNewSences(bool isCorrect)
+    public void UnlockNewSences(bool isUnlockSeason)
     {
-        if (isCorrect)
+        if (isUnlockSeason)
         {
             Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.UnlockNewSence);
         }
@@ -168,8 +168,8 @@ public class AchievementsManager : Singleton<AchievementsManager> {
         // The cast truncates before the integer division, so every unit stays whole. Example:
         // 3599.9 seconds gives 59 minutes and 0 hours.
         int minute = (int)secondTime / 60;
-        int oadTime = (int)secondTime / 60 / 60;
-        int roundTime = (int)secondTime / 60 / 60 / 24;
+        int hour = (int)secondTime / 60 / 60;
+        int day = (int)secondTime / 60 / 60 / 24;
 
         // Unlike the distance tiers, each band here unlocks only its own index, not the lower
         // ones. Example: 7200 seconds is 120 minutes and 2 hours, so only index 2 unlocks.
@@ -182,7 +182,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
             Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.mAchTimeRecord[1]);
         }
 
-        if (oadTime >= 1 && oadTime < 24)
+        if (hour >= 1 && hour < 24)
         {
             Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.mAchTimeRecord[2]);
         }
@@ -190,15 +190,15 @@ public class AchievementsManager : Singleton<AchievementsManager> {
         // Whole days: 1 to 29 unlocks index 3, 30 to 364 unlocks index 4, and 365 or more unlocks
         // index 5. Example: 86400 seconds is 1440 minutes and 24 hours, which matches no minute or
         // hour band, and 1 day, so only index 3 unlocks.
-        if (roundTime >= 1 && roundTime < 30)
+        if (day >= 1 && day < 30)
         {
             Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.mAchTimeRecord[3]);
         }
-        if (roundTime >= 30 && roundTime < 365)
+        if (day >= 30 && day < 365)
         {
             Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.mAchTimeRecord[4]);
         }
-        if (roundTime >= 365)
+        if (day >= 365)
         {
             Singleton<GoolglePlaySDK>.Instance.UnlockAchievement(GameIds.Achievements.mAchTimeRecord[5]);
         }
