@@ -240,7 +240,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
         if (Singleton<GoolglePlaySDK>.Instance.Authenticated)
         {
             //如果已经验证则显示成就列表
-            Singleton<GoolglePlaySDK>.Instance.ShowShowAchievementsUI();
+            Singleton<GoolglePlaySDK>.Instance.ShowAchievementsUI();
         }
         else
         {

@@ -26,7 +26,7 @@ public class GoolglePlaySDK : Singleton<GoolglePlaySDK>
         Social.ReportProgress(id, 100.0, success => Debug.Log("Achievement " + id + ": " + success));
     }
 
-    public void ShowShowAchievementsUI()
+    public void ShowAchievementsUI()
     {
         Social.ShowAchievementsUI();
     }
